@@ -128,7 +128,8 @@ public class AwakenessManager : MonoBehaviour {
         if (awakeness > 0.0f && alarmsActive <= 0)
         {
             awakeness -= awakenessIncremenent * Time.deltaTime;
-            GetComponent<AudioSource>().Play();
+            if (!GetComponent<AudioSource>().isPlaying)
+                GetComponent<AudioSource>().Play();
         }
         else
         {

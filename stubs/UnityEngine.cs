@@ -113,11 +113,13 @@ namespace UnityEngine
 
     public static class Engine
     {
-        // One frame: Start once before a script's first Update, Update, then each Invoke that falls due.
+        // One frame: playing sounds move on, Start once before a script's first Update, Update, then each Invoke that falls due.
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
             Time.timeSinceLevelLoad += deltaTime;
+            foreach (GameObject o in GameObject.scene)
+                o.GetComponent<AudioSource>()?.Advance(deltaTime);
             List<MonoBehaviour> running = GameObject.scene.Where(o => o.activeInHierarchy)
                 .SelectMany(o => o.behaviours).Where(b => b.enabled).ToList();
             foreach (MonoBehaviour behaviour in running.Where(b => !b.started))
@@ -158,8 +160,16 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool isPlaying { get; private set; }
+        // Playback position in seconds: Play starts the clip over, each frame moves it on.
+        public float time { get; private set; }
 
-        public void Play() => isPlaying = true;
+        public void Play()
+        {
+            isPlaying = true;
+            time = 0;
+        }
+
+        internal void Advance(float deltaTime) => time += isPlaying ? deltaTime : 0;
 
         public void Stop() => isPlaying = false;
     }

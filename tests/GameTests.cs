@@ -70,6 +70,7 @@ public class GameTests
         Run(1);
         Assert.Equal(awake - 0.1f, manager.awakeness, 3);
         Assert.True(manager.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(0.98f, manager.GetComponent<AudioSource>().time, 3);
     }
 
     [Fact]
