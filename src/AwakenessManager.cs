@@ -102,14 +102,14 @@ public class AwakenessManager : MonoBehaviour {
 
 
         // Win once every alarm has been stopped; an empty list wins on the first frame.
-        int alarmListCount = 0; 
+        int stoppedAlarmCount = 0; 
         for (int i = 0; i < alarmList.Count; i++)
         {
             if (alarmList[i].stopped)
-                alarmListCount++;
+                stoppedAlarmCount++;
         }
 
-        if(alarmListCount == alarmList.Count)
+        if(stoppedAlarmCount == alarmList.Count)
         {
             winScreen.SetActive(true); 
             return;
